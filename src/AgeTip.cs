@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class AgeTip : MonoBehaviour
+{
+    public void OnClick_AgeTip()
+    {
+        SingletonMono<UIPanelManager>.instance.OpenPanel(PanelName.AgeTipUI);
+    }
+}
