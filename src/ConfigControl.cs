@@ -55,7 +55,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
         }
     }
 	/// <summary>
-	/// Any configtype other than nimal is treated as hard. Unknown game types return null, as does
+	/// Any configtype other than Nomal is treated as hard. Unknown game types return null, as does
 	/// a config file that failed to load.
 	/// </summary>
 	public CircleData GetCircleValueByLevelId(GameType gtype, LevelConfigType configtype, string val)
@@ -64,7 +64,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 		switch (gtype)
 		{
 		case GameType.CLASSIC:
-			if (configtype == LevelConfigType.nimal)
+			if (configtype == LevelConfigType.Nomal)
 			{
 				return ClassicConf.GetValueById (val);
 			}
@@ -73,7 +73,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 				return ClassicHardConf.GetValueById (val);
 			}
 		case GameType.TERMINATION:
-			if (configtype == LevelConfigType.nimal)
+			if (configtype == LevelConfigType.Nomal)
 			{
 				return TerminationConf.GetValueById (val);
 			}
@@ -82,7 +82,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 				return TerminationHardConf.GetValueById (val);
 			}
 		case GameType.EXPANSION:
-			if (configtype == LevelConfigType.nimal)
+			if (configtype == LevelConfigType.Nomal)
 			{
 				return ExpansionConf.GetValueById (val);
 			}
@@ -91,7 +91,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 				return ExpansionHardConf.GetValueById (val);
 			}
             case GameType.ROUND:
-                if (configtype == LevelConfigType.nimal)
+                if (configtype == LevelConfigType.Nomal)
                 {
                     return RoundConf.GetValueById(val);
                 }
@@ -115,7 +115,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 		switch (gtype)
 		{
 		case GameType.CLASSIC:
-			if (configtype == LevelConfigType.nimal)
+			if (configtype == LevelConfigType.Nomal)
 			{
 				return ClassicConf.GetAllValue ();
 			}
@@ -124,7 +124,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 				return ClassicHardConf.GetAllValue ();
 			}
 		case GameType.TERMINATION:
-			if (configtype == LevelConfigType.nimal)
+			if (configtype == LevelConfigType.Nomal)
 			{
 				return TerminationConf.GetAllValue ();
 			}
@@ -133,7 +133,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 				return TerminationHardConf.GetAllValue ();
 			}
 		case GameType.EXPANSION:
-			if (configtype == LevelConfigType.nimal)
+			if (configtype == LevelConfigType.Nomal)
 			{
 				return ExpansionConf.GetAllValue ();
 			}
@@ -142,7 +142,7 @@ public class ConfigControl : SingletonMono<ConfigControl>
 				return ExpansionHardConf.GetAllValue ();
 			}
             case GameType.ROUND:
-                if (configtype == LevelConfigType.nimal)
+                if (configtype == LevelConfigType.Nomal)
                 {
                     return RoundConf.GetAllValue();
                 }
@@ -273,13 +273,13 @@ public class ConfigControl : SingletonMono<ConfigControl>
         playerData.AddBallByProductId(productid);
     }
     /// <summary>
-    /// The effect is shown with the value 1 regardless of num.
+    /// The effect shows the number of balls given.
     /// </summary>
     public void AddBall(int num)
     {
         IniPlayerData();
         playerData.AddBall(num);
-        SingletonMono<GetItemsEffct>.instance.ShowEffect(1);
+        SingletonMono<GetItemsEffct>.instance.ShowEffect(num);
     }
     public bool SubBall()
     {

@@ -109,7 +109,7 @@ public class PlayerData
         switch (gametype)
         {
             case GameType.CLASSIC:
-                if (conftype == LevelConfigType.nimal)
+                if (conftype == LevelConfigType.Nomal)
                 {
                     levelidxdatas = Classic_Nomal;
                 }
@@ -119,7 +119,7 @@ public class PlayerData
                 }
                 break;
             case GameType.TERMINATION:
-                if (conftype == LevelConfigType.nimal)
+                if (conftype == LevelConfigType.Nomal)
                 {
                     levelidxdatas = Termination_Nomal;
                 }
@@ -129,7 +129,7 @@ public class PlayerData
                 }
                 break;
             case GameType.EXPANSION:
-                if (conftype == LevelConfigType.nimal)
+                if (conftype == LevelConfigType.Nomal)
                 {
                     levelidxdatas = Expansion_Nomal;
                 }
@@ -139,7 +139,7 @@ public class PlayerData
                 }
                 break;
             case GameType.ROUND:
-                if (conftype == LevelConfigType.nimal)
+                if (conftype == LevelConfigType.Nomal)
                 {
                     levelidxdatas = Round_Nomal;
                 }
@@ -215,7 +215,7 @@ public class PlayerData
     public string lastLoginTime = string.Empty;
     /// <summary>
     /// The streak grows only when today is exactly one calendar day after the last login; a second
-    /// login on the same day resets it to 0.
+    /// login on the same day leaves it as it is, and a longer gap resets it to 0.
     /// </summary>
     public void SaveLoginTime()
     {
@@ -230,7 +230,7 @@ public class PlayerData
             {
                 AddLoginTimeContinuousForAD();
             }
-            else
+            else if (InlandSdkTools.instance.NowTime.Date != oldtime.Date)
             {
                 ResetLoginTimeContinuousForAD();
             }

@@ -104,10 +104,11 @@ public class StorePanel : BasePanel
 
     public void OnClickedPlayAD()
     {
-        // The no-network alert does not return, so the ad attempt below still runs.
+        // Without network only the no-network alert shows.
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {
             SingletonMono<UIPanelManager>.instance.OpenPanel(PanelName.Alert, SingletonMono<LanguageManager>.instance.GetTextById("1"));
+            return;
         }
         SingletonMono<GameADManager>.instance.UpdateAwardtypeShop(); ;
         if (SingletonMono<GameADManager>.instance.AwardADWaitTime <= 0 && SingletonMono<GameADManager>.instance.awardtype_shop)

@@ -45,6 +45,18 @@ public class UITips : BasePanel
     }
     #region ButtonsEvent
 
+    /// <summary>
+    /// Opened as Alert with one message, it shows that message in the Ok layout.
+    /// </summary>
+    public override void OnOpenPanel(params object[] obj)
+    {
+        base.OnOpenPanel(obj);
+        if (obj.Length > 0)
+        {
+            OnOpenTipsPanel(TipsType.Ok, null, obj[0].ToString());
+        }
+    }
+
     public void OnOpenTipsPanel(TipsType ttype, System.Action<TipsBtnType> tfunc, string content, string title = "")
     {
         ShowBtnType(ttype);
