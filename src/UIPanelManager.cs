@@ -25,12 +25,12 @@ public class UIPanelManager : SingletonMono<UIPanelManager>
         return panel;
     }
 
-    public void ClosePanel(PanelName name, params object[] obj)
+    public void ClosePanel(PanelName name)
     {
         if (PanelIsOpen(name))
         {
             BasePanel panel = GetPanel(name);
-            panel.OnClosePanel(obj);
+            panel.OnClosePanel();
             panel.gameObject.SetActive(false);
         }
     }
