@@ -18,6 +18,14 @@ public class SoundManager : SingletonMono<SoundManager>
     }
 
     /// <summary>
+    /// Applies the stored volume as soon as the game starts.
+    /// </summary>
+    protected override void Start()
+    {
+        SingletonMono<ConfigControl>.instance.UpdateVolume();
+    }
+
+    /// <summary>
     /// Loops Resources/Sound/&lt;name&gt; on layer 0.
     /// </summary>
     public void PlayMusic(string name)

@@ -209,9 +209,8 @@ public class JobTests : World
         Assert.Contains("img_volume (spr_open)", on);
         Run("click GameVolume.OnClickedVolume");
         Restart();
-        string again = Run("wait 1", "click GameSetting.OnClickedSetting", "tap");
-        Assert.Contains("img_volume (spr_close)", again);
-        Assert.Contains("layer0 ♪Armor vol=0 ", again);
+        Assert.Equal(5, Regex.Matches(Run("wait 1"), " vol=0 ").Count);
+        Assert.Contains("img_volume (spr_close)", Run("click GameSetting.OnClickedSetting", "tap"));
     }
 
     [Fact]
