@@ -43,13 +43,13 @@ public class GameShare : MonoBehaviour
 
     void SetShareState()
     {
-        // Only the day of year is stored, so the same date a year later counts as already claimed.
-        PlayerPrefs.SetString(key_ShareAward, InlandSdkTools.instance.NowTime.DayOfYear.ToString());
+        // The whole date is stored, so the reward counts again on a later day.
+        PlayerPrefs.SetString(key_ShareAward, InlandSdkTools.instance.NowTime.ToString("yyyyMMdd"));
     }
 
     bool GetShareState()
     {
         string lasttime = PlayerPrefs.GetString(key_ShareAward);
-        return InlandSdkTools.instance.NowTime.DayOfYear.ToString() != lasttime;
+        return InlandSdkTools.instance.NowTime.ToString("yyyyMMdd") != lasttime;
     }
 }

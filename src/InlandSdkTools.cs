@@ -396,7 +396,7 @@ public class InlandSdkTools : MonoBehaviour
     public int getZeusSdkVersionCode()
     {
         IniAnroid();
-        return jo.Call<int>("getZeusSdkVersionName");
+        return jo.Call<int>("getZeusSdkVersionCode");
     }
 
     public bool ShowState(string key)
@@ -733,10 +733,7 @@ public class InlandSdkTools : MonoBehaviour
     private Dictionary<string, Action<string,bool> > CheckNickNameDic = new   Dictionary<string, Action<string, bool>>();
     public void SensitiveWordsCheckNickName(string content,Action<string, bool> func)
     {
-        if (!CheckNickNameDic.ContainsKey(content))
-        {
-            CheckNickNameDic.Add(content, func);
-        }
+        CheckNickNameDic[content] = func;
 
         IniAnroid();
         jo.Call("sensitiveWordsCheckNickName",content);

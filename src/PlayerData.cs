@@ -357,13 +357,13 @@ public class PlayerData
     }
     public static event Action eventUpdateGetBallTime;
     /// <summary>
-    /// One call counts down one tick. The step index goes back to 0 when the day of the year
+    /// One call counts down one tick. The step index goes back to 0 when the date
     /// changes, which also restores the countdown.
     /// </summary>
     public void UpdateBallByTime()
     {
         IsFirst();
-        if (Convert.ToDateTime(ball_addtime).DayOfYear != InlandSdkTools.instance.NowTime.DayOfYear)
+        if (Convert.ToDateTime(ball_addtime).Date != InlandSdkTools.instance.NowTime.Date)
         {
             GetBallIdx = 0;
         }
