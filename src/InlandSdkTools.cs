@@ -273,7 +273,7 @@ public class InlandSdkTools : MonoBehaviour
     {
         IniAnroid();
         var time = jo.Call<long>("getStandardTime");
-        curdateTime = dtVal2Bcd(time);
+        curdateTime = MillisecondsToDateTime(time);
     }       
 
     public  DateTime NowTime
@@ -284,7 +284,7 @@ public class InlandSdkTools : MonoBehaviour
         }
     }
 
-    private  ulong GetDateTime(DateTime dt)
+    private  ulong GetTimeStamp(DateTime dt)
     {
         ulong timeStamp = 0;
         try
@@ -299,7 +299,7 @@ public class InlandSdkTools : MonoBehaviour
         return timeStamp;
     }
 
-    private DateTime dtVal2Bcd(long dtVal)
+    private DateTime MillisecondsToDateTime(long dtVal)
     {
         DateTime dt = new DateTime(1970, 1, 1);
         dt = dt.AddMilliseconds( dtVal );
