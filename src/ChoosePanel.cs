@@ -41,8 +41,7 @@ public class ChoosePanel : BasePanel
         // chosen mode.
         if (obj.Length > 0)
         {
-            PanelType temp = (PanelType)obj[0];
-            ChooseGameModel(temp);
+            ChooseGameModel((PanelType)obj[0]);
             ShowGameType(true);
             PlayAnimator(curpanel);
 

@@ -17,12 +17,7 @@ public class CircleConfig : Config.BaseArchive<CircleConfig>
 		{
 			return null;
 		}
-		var finddata = dataMaps.Find (item=>item.id==val);
-		if (finddata != null)
-		{
-			return finddata;
-		}
-		return null;
+		return dataMaps.Find (item=>item.id==val);
 	}
 	/// <summary>
 	/// Index 0 and any index outside 1..5 return an ArcData with speed 0 and null hitnum, so

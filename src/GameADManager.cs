@@ -241,8 +241,7 @@ public class GameADManager : SingletonMono<GameADManager>
         {
             return;
         }
-        bool nad = NoAds();
-        if (nad)
+        if (NoAds())
         {
             return;
         }
@@ -262,8 +261,7 @@ public class GameADManager : SingletonMono<GameADManager>
         {
             return;
         }
-        bool nad = NoAds();
-        if (nad)
+        if (NoAds())
         {
             return;
         }
@@ -273,8 +271,7 @@ public class GameADManager : SingletonMono<GameADManager>
 
     public void UpdateBannerState()
     {
-        bool nad = NoAds();
-        if (nad)
+        if (NoAds())
         {
             HideBannerAd();
         }
@@ -300,8 +297,7 @@ public class GameADManager : SingletonMono<GameADManager>
             ShowAwardVideoCallBack(eventtype);
             return;
         }
-        bool hasAD = HasAwardVideoAD(eventtype);
-        if (hasAD)
+        if (HasAwardVideoAD(eventtype))
         {
             // The scene is stored so the callback overloads with no arguments can send the reward
             // to the right place.

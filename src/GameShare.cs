@@ -28,10 +28,9 @@ public class GameShare : MonoBehaviour
     {
         if (!pause && openshare)
         {
-            DateTime dt = System.Convert.ToDateTime(opentime);
             // The reward counts only if the player was away more than 5 seconds and has not
             // claimed it today.
-            if ((InlandSdkTools.instance.NowTime - dt).TotalSeconds > 5 && GetShareState())
+            if ((InlandSdkTools.instance.NowTime - opentime).TotalSeconds > 5 && GetShareState())
             {
                 SetShareState();
                 SingletonMono<ConfigControl>.instance.AddBall(1);

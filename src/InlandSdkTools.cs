@@ -272,8 +272,7 @@ public class InlandSdkTools : MonoBehaviour
     public void GetStandardTime()
     {
         IniAnroid();
-        var time = jo.Call<long>("getStandardTime");
-        curdateTime = MillisecondsToDateTime(time);
+        curdateTime = MillisecondsToDateTime(jo.Call<long>("getStandardTime"));
     }       
 
     public  DateTime NowTime
@@ -301,9 +300,7 @@ public class InlandSdkTools : MonoBehaviour
 
     private DateTime MillisecondsToDateTime(long dtVal)
     {
-        DateTime dt = new DateTime(1970, 1, 1);
-        dt = dt.AddMilliseconds( dtVal );
-        return dt;
+        return new DateTime(1970, 1, 1).AddMilliseconds( dtVal );
     }
 
     public bool isTestEnv()
@@ -414,8 +411,7 @@ public class InlandSdkTools : MonoBehaviour
     public bool ShowMarket()
     {
         IniAnroid();
-        bool b = jo.Call<bool>("showMarket");
-        return b;
+        return jo.Call<bool>("showMarket");
     }
 
     public void UseCDKEY(string code)

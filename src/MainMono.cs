@@ -24,7 +24,6 @@ public class MainMono : MonoBehaviour {
 
         GameType gametype;
         LevelConfigType type;
-        int passnum = 0;
         // The results are thrown away; the loop only calls GetPassNum for each of 4 game types and
         // 2 config types.
         for (int i = 0; i < 4; i++)
@@ -33,7 +32,7 @@ public class MainMono : MonoBehaviour {
             for (int m = 0; m < 2; m++)
             {
                 type = (LevelConfigType)m;
-                passnum = SingletonMono<ConfigControl>.instance.GetPassNum(gametype, type);
+                SingletonMono<ConfigControl>.instance.GetPassNum(gametype, type);
             }
         }
 

@@ -282,13 +282,11 @@ public class PlayerData
             return 0;
         }
         DateTime oldtime = Convert.ToDateTime(lastLoginTime);
-        var val = (InlandSdkTools.instance.NowTime - oldtime).TotalDays;
-        return (int)val;
+        return (int)(InlandSdkTools.instance.NowTime - oldtime).TotalDays;
     }
     public void LevelFinish()
     {
-        var val = GetLevelFinish();
-        PlayerPrefs.SetInt(key_LevelFinish, val + 1);
+        PlayerPrefs.SetInt(key_LevelFinish, GetLevelFinish() + 1);
 
     }
     public int GetLevelFinish()
@@ -305,8 +303,7 @@ public class PlayerData
     }
     void AddLoginTimeContinuousForAD()
     {
-        var val = GetLoginTimeContinuousForAD();
-        PlayerPrefs.SetInt(key_ContinuousForAD, val + 1);
+        PlayerPrefs.SetInt(key_ContinuousForAD, GetLoginTimeContinuousForAD() + 1);
     }
     /// <summary>
     /// Parses "idx_time" pairs joined by commas, for example "3_42,5" gives {3:42, 5:0}. A

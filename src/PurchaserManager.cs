@@ -50,7 +50,7 @@ public class PurchaserManager : SingleInstance<PurchaserManager>
 
     private bool IsInitialized()
     {
-        return StoreProduct != null ? true : false;
+        return StoreProduct != null;
     }
 
     private string key_allMonetary = "key_allMonetary";

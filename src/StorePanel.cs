@@ -125,7 +125,7 @@ public class StorePanel : BasePanel
     {
         // Total spend divided by 6 fills the slider, e.g. 3 gives 0.5; anything at or above 6
         // fills it completely.
-        slider_monetary.value = SingleInstance<PurchaserManager>.instance.GetAllMonetary() * 1.0f / 6;
+        slider_monetary.value = SingleInstance<PurchaserManager>.instance.GetAllMonetary() / 6;
     }
     public void OnClickedExitSDK()
     {
