@@ -26,7 +26,7 @@ public class MainMono : MonoBehaviour {
         LevelConfigType type;
         // The results are thrown away; the loop only calls GetPassNum for each of 4 game types and
         // 2 config types.
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < (int)GameType.Count; i++)
         {
             gametype = (GameType)i;
             for (int m = 0; m < 2; m++)

@@ -143,7 +143,7 @@ public class PurchaserManager : SingleInstance<PurchaserManager>
         SingletonMono<ConfigControl>.instance.AddBallByProductId(productId);
         if (productId == "4")
         {
-            for (int gt = 0; gt < 4; gt++)
+            for (int gt = 0; gt < (int)GameType.Count; gt++)
             {
                 GameType gameType = (GameType)gt;
                 for (int lct = 0; lct < 2; lct++)
