@@ -9,12 +9,12 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>
-/// One test for each job of JOBS.md, run as the start runs it.
+/// One test for each job the game offers, run as the start runs it.
 /// </summary>
 public class JobTests : World
 {
     [Fact]
-    public void Job01_StartShowsHome()
+    public void StartShowsHome()
     {
         Start();
         string screen = Run("wait 1");
@@ -27,7 +27,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job02_TimedInterstitial()
+    public void TimedInterstitial()
     {
         Start();
         Assert.DoesNotContain("loadAndShowInterstitialVideoAd", Run("wait 420"));
@@ -41,7 +41,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job03_LoginAward()
+    public void LoginAward()
     {
         PlayerPrefs.SetString("lastLoginTime", DateTime.Now.AddDays(-4).ToString());
         Start();
@@ -57,7 +57,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job04_FreeBalls()
+    public void FreeBalls()
     {
         Start();
         Run("tap", "click HomePanel.OnClickedPlay");
@@ -78,7 +78,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job05_HomeScreen()
+    public void HomeScreen()
     {
         Start();
         Run("sdk includeAD=false", "sdk pay_estimate=false", "wait 1");
@@ -92,7 +92,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job06_ModeList()
+    public void ModeList()
     {
         Start();
         Run("wait 1");
@@ -113,7 +113,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job07_LevelsAndDifficulty()
+    public void LevelsAndDifficulty()
     {
         Start();
         Run("wait 1", "click HomePanel.OnClickedPlay", "click ChoosePanel.OnClickedChooseType 0");
@@ -129,7 +129,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job08_StartLevel()
+    public void StartLevel()
     {
         Start();
         Run("wait 1", "click HomePanel.OnClickedPlay", "click ChoosePanel.OnClickedChooseType 2", "click LevelItem[1].OnClickedLevel");
@@ -151,7 +151,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job09_Store()
+    public void Store()
     {
         Start();
         Run("wait 1", "click HomePanel.OnClickedPlay", "click OpenStore.OnClickedOpenStore", "tap");
@@ -173,7 +173,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job10_RedeemCode()
+    public void RedeemCode()
     {
         Start();
         Run("wait 1", "click GameSetting.OnClickedSetting", "click GameCDKey.OnClickedOpen", "type ABC123");
@@ -185,7 +185,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job11_Settings()
+    public void Settings()
     {
         Start();
         Run("wait 1", "click GameSetting.OnClickedSetting");
@@ -197,7 +197,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job12_SoundOnOff()
+    public void SoundOnOff()
     {
         Start();
         Run("wait 1", "click GameSetting.OnClickedSetting", "tap");
@@ -214,7 +214,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job13_AboutUs()
+    public void AboutUs()
     {
         Start();
         Run("wait 1", "click GameSetting.OnClickedSetting", "click GameAboutUs.OnClickedOpen");
@@ -235,7 +235,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job14_Rate()
+    public void Rate()
     {
         Start();
         Run("wait 1");
@@ -245,7 +245,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job15_Share()
+    public void Share()
     {
         Start();
         Run("sdk showMarket=false", "wait 1");
@@ -263,7 +263,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job16_AgeTip()
+    public void AgeTip()
     {
         Start();
         Run("wait 1", "click AgeTip.OnClick_AgeTip");
@@ -273,7 +273,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job17_RewardPopup()
+    public void RewardPopup()
     {
         Start();
         Run("wait 1");
@@ -286,7 +286,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job18_ConsentDialog()
+    public void ConsentDialog()
     {
         CultureInfo culture = CultureInfo.CurrentUICulture;
         try
@@ -311,7 +311,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job19_TipsDialog()
+    public void TipsDialog()
     {
         Start();
         Run("wait 1");
@@ -332,7 +332,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job20_LoadingPanel()
+    public void LoadingPanel()
     {
         Start();
         Run("wait 1");
@@ -353,7 +353,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job21_Banner()
+    public void Banner()
     {
         Start();
         Run("wait 1");
@@ -367,7 +367,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job22_RewardVideoForRestart()
+    public void RewardVideoForRestart()
     {
         Start();
         Run("wait 1");
@@ -391,7 +391,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job23_PurchaseCallbacks()
+    public void PurchaseCallbacks()
     {
         Start();
         Run("wait 1");
@@ -417,7 +417,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job24_RedemptionAndMarketCallbacks()
+    public void RedemptionAndMarketCallbacks()
     {
         Start();
         Run("wait 1");
@@ -434,7 +434,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job25_EditorActions()
+    public void EditorActions()
     {
         Start();
         Run("wait 1");
@@ -448,7 +448,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job26_ProgressAndBalls()
+    public void ProgressAndBalls()
     {
         Config.SetLevelState(GameType.ROUND, LevelConfigType.Hard, 3, 50);
         Config.SetLevelState(GameType.ROUND, LevelConfigType.Hard, 3, 0);
@@ -468,7 +468,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job27_LevelData()
+    public void LevelData()
     {
         for (int gt = 0; gt < 4; gt++)
             for (int ct = 0; ct < 2; ct++)
@@ -485,7 +485,7 @@ public class JobTests : World
     }
 
     [Fact]
-    public void Job28_ArcImageAndTrails()
+    public void ArcImageAndTrails()
     {
         PlayerLoop.arrayLengths["ArcImage.image_boundary"] = 2;
         ArcImage arc = new GameObject("arc").AddComponent<ArcImage>();
